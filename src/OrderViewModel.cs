@@ -42,6 +42,7 @@ namespace ZakazMidador
                     }
                 }
                 OnPropertyChanged();
+                OnPropertyChanged(nameof(Cost));
             }
         }
 
