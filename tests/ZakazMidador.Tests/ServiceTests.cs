@@ -99,7 +99,7 @@ namespace ZakazMidador.Tests
             order.OrderRows.Add(new OrderRowViewModel(new Nomenclature { Code = "99-9999", Name = "Нет такого", Price = 1 }));
             Assert.NotEqual("ОК!", ZEService.GetClient().CreateOrder(order.Order));
 
-            Assert.False(Directory.Exists(Path.Combine(server.Data, "orders")) && Directory.GetFiles(Path.Combine(server.Data, "orders"), order.Order.Number + "*").Any());
+            Assert.False(File.Exists(Path.Combine(server.Data, "orders", order.Order.Number + ".xml")));
         }
 
         [Fact]
