@@ -46,14 +46,13 @@ namespace ZakazMidador.Tests
             var order = OrderOf(new ClientOrderRow { Nomenclature = Paper, Count = 2 }, new ClientOrderRow { Nomenclature = Pen, Count = 1.5 });
             Assert.Equal(663.5, order.Cost);
 
-            var raised = new List<string>();
-            order.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
             order.SelectedRow = order.OrderRows[0];
             order.DeleteCurRow();
             Assert.Equal(new[] { "00-0003" }, order.OrderRows.Select(r => r.Nomenclature.Code));
             Assert.Equal(22.5, order.Cost);
 
-            raised.Clear();
+            var raised = new List<string>();
+            order.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
             order.Order = new ClientOrder { Number = "A-2", Products = new[] { new ClientOrderRow { Nomenclature = Paper, Count = 1 } } };
             Assert.Contains(nameof(OrderViewModel.Cost), raised);
             Assert.Equal(320.5, order.Cost);
