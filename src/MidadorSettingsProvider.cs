@@ -70,8 +70,8 @@ namespace ZakazMidador
             //Does this directory exist
             String dirName = Path.GetDirectoryName(GetSavingPath);
 
-            // Directory creation failures are swallowed; the write below then fails and is
-            // swallowed too, so a save can silently do nothing.
+            // A directory creation failure is swallowed; the write below then fails and throws
+            // to the caller of Save.
             if (!Directory.Exists(dirName))
             {
                 try
@@ -83,30 +83,24 @@ namespace ZakazMidador
                     //Failed creating the directory
                 }
             }
-            try
+            // Writes UTF-16; the reader relies on the XML declaration to detect this encoding.
+            using (XmlTextWriter w = new XmlTextWriter(GetSavingPath, Encoding.Unicode))
             {
-                // Writes UTF-16; the reader relies on the XML declaration to detect this encoding.
-                using (XmlTextWriter w = new XmlTextWriter(GetSavingPath, Encoding.Unicode))
+                w.WriteStartDocument();
+                w.WriteStartElement(ApplicationName);
+                foreach (SettingsPropertyValue propval in propvals)
                 {
-                    w.WriteStartDocument();
-                    w.WriteStartElement(ApplicationName);
-                    foreach (SettingsPropertyValue propval in propvals)
+                    if (IsUserScoped(propval.Property)
+                        && propval.SerializedValue != null
+                        )
                     {
-                        if (IsUserScoped(propval.Property)
-                            && propval.SerializedValue != null
-                            )
-                        {
-                            w.WriteStartElement(propval.Name);
-                            w.WriteValue(propval.SerializedValue);
-                            w.WriteEndElement();
-                        }
+                        w.WriteStartElement(propval.Name);
+                        w.WriteValue(propval.SerializedValue);
+                        w.WriteEndElement();
                     }
-                    w.WriteEndElement();
-                    w.WriteEndDocument();
                 }
-            }
-            catch(Exception)
-            {
+                w.WriteEndElement();
+                w.WriteEndDocument();
             }
         }
 
@@ -142,15 +136,20 @@ namespace ZakazMidador
                     try
                     {
                         reader.ReadStartElement(ApplicationName);
-                        // Reads elements in the order of props, so the file's element order must
-                        // match the order they were written in; a mismatch skips that value.
-                        foreach (SettingsPropertyValue propval in propvals)
+                        // Each element is matched to its setting by name, whatever the order; an
+                        // element of no user-scoped setting is skipped.
+                        while (reader.MoveToContent() == XmlNodeType.Element)
                         {
-                            if (IsUserScoped(propval.Property))
+                            SettingsPropertyValue propval = propvals[reader.Name];
+                            if (propval == null || !IsUserScoped(propval.Property))
+                            {
+                                reader.Skip();
+                            }
+                            else
                             {
                                 try
                                 {
-                                    reader.ReadStartElement(propval.Name);
+                                    reader.ReadStartElement();
                                     propval.SerializedValue = reader.ReadContentAsObject();
                                     // Marks the value as not yet deserialized so the settings base
                                     // converts SerializedValue on first access.

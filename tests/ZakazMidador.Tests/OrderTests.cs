@@ -68,7 +68,18 @@ namespace ZakazMidador.Tests
             Properties.Settings.Default.Reload();
 
             Assert.Equal("ООО Тест", Properties.Settings.Default.Сustomer);
-            Assert.Contains("ООО Тест", System.IO.File.ReadAllText(Utils.AppFiles.GetFile("user.config").FullName));
+            var file = Utils.AppFiles.GetFile("user.config").FullName;
+            Assert.Contains("ООО Тест", System.IO.File.ReadAllText(file));
+
+            // A setting this version lacks, stored before Сustomer, is passed over.
+            System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("<Сustomer>", "<Other>x</Other><Сustomer>"), System.Text.Encoding.Unicode);
+            Properties.Settings.Default.Reload();
+            Assert.Equal("ООО Тест", Properties.Settings.Default.Сustomer);
+
+            // A settings file that cannot be written fails the save.
+            System.IO.File.Delete(file);
+            System.IO.Directory.CreateDirectory(file);
+            Assert.Throws<UnauthorizedAccessException>(() => Properties.Settings.Default.Save());
         }
     }
 }
