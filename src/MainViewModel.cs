@@ -248,13 +248,14 @@ namespace ZakazMidador
                     Mouse.OverrideCursor = Cursors.Wait;
                     try
                     {
-                        // The customer setting is saved before the catalogue is downloaded. If the
-                        // download then fails, the new customer value is kept while
-                        // nomenclatureCollection may already be cleared or only partly filled.
-                        Properties.Settings.Default.Сustomer = cl.GetClient();
+                        // Both replies arrive before anything is changed, so a failed download
+                        // keeps the customer setting and the loaded catalogue as they were.
+                        var customer = cl.GetClient();
+                        var list = cl.GetNomenclatureFull();
+                        Properties.Settings.Default.Сustomer = customer;
                         Properties.Settings.Default.Save();
                         nomenclatureCollection.Clear();
-                        foreach (var n in cl.GetNomenclatureFull())
+                        foreach (var n in list)
                         {
                             nomenclatureCollection.Add(n);
                         }
