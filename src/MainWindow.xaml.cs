@@ -110,7 +110,7 @@ namespace ZakazMidador
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            ViewModel.CurOrder.Story();
+            ViewModel.CurOrder.Store();
         }
     }
 }

@@ -146,7 +146,7 @@ namespace ZakazMidador
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(prop));
         }
 
-        public void Story()
+        public void Store()
         {
             var fi = AppFiles.GetFile("CurOrder.xml");
             Log.Info(fi.FullName);

@@ -20,7 +20,7 @@ namespace ZakazMidador.Tests
         public void CurrentOrderIsKeptBetweenRuns()
         {
             var order = OrderOf(new ClientOrderRow { Nomenclature = Paper, Count = 2 }, new ClientOrderRow { Nomenclature = Pen, Count = 10 });
-            order.Story();
+            order.Store();
 
             var restored = OrderViewModel.Restore();
 
