@@ -209,7 +209,7 @@ namespace ZakazMidador
             }
             // Reading Nomenclatures here creates the filtered view, so later filter setters can
             // call Refresh on its field.
-            CollectionViewSource.GetDefaultView(Nomenclatures).SortDescriptions.Add(new System.ComponentModel.SortDescription(nameof(Nomenclature.Name), ListSortDirection.Ascending));
+            CollectionViewSource.GetDefaultView(Nomenclatures).SortDescriptions.Add(new SortDescription(nameof(Nomenclature.Name), ListSortDirection.Ascending));
             FilterEntries = new CollectionView(new List<FilterEntry>
             {
                 new FilterEntry { Name="Наименование", Field = typeof(Nomenclature).GetProperty(nameof(Nomenclature.Name))},

@@ -187,8 +187,7 @@ namespace ZakazMidador
             //iterate through to find whether the setting has UserScopedSettingAttribute
             foreach (DictionaryEntry d in prop.Attributes)
             {
-                Attribute a = (Attribute)d.Value;
-                if (a.GetType() == typeof(UserScopedSettingAttribute))
+                if (d.Value.GetType() == typeof(UserScopedSettingAttribute))
                     return true;
             }
             return false;
